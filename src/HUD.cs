@@ -67,7 +67,7 @@ public class HUD : MonoBehaviour {
             GameObject.Find("GameController").GetComponent<Scoreboard>().ScoreboardShow();
             FreezeClock = true;
             minutes = "00";
-            minutes = "00";
+            seconds = "00";
         }
 
         // The style is created in OnGUI, so scaling waits for the first GUI pass.

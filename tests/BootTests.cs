@@ -1,0 +1,25 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+    [Fact]
+    public void BootSetsDefaultsAndGoesFromSplashToMenu()
+    {
+        Play play = new Play().Do("wait 0.1");
+
+        Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("SfxVolume"));
+        Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("LoadLevel"));
+        Assert.Equal(5, QualitySettings.GetQualityLevel());
+        Assert.Equal(1f, Play.Get<MainGame>("ScriptMain").Scale);
+        Assert.Contains("loaded scene SplashScreen_mADE", play.Output.ToString());
+        Assert.DoesNotContain("MainMenu", play.Output.ToString());
+
+        play.Do("wait 3");
+
+        Assert.Contains("loaded scene 5 MainMenu", play.Output.ToString());
+        Assert.Contains("Press    to start", Play.Texts);
+    }
+}
