@@ -41,8 +41,8 @@ public static class Scenes
         foreach (string path in ImagePaths) Host.AddAsset("Images/" + path, Texture("Images/" + path));
 
         GameObject model = new GameObject("Model1");
-        Part("Body", model, Vector3.zero, new Vector3(1f, 0.6f, 1.2f));
-        Part("Nozzle", model, new Vector3(0f, 0f, 0.8f), new Vector3(0.5f, 0.4f, 0.5f));
+        Part("Body", model, Vector3.zero, new Vector3(0.6f, 0.4f, 0.8f));
+        Part("Nozzle", model, new Vector3(0f, 0f, 0.55f), new Vector3(0.3f, 0.25f, 0.3f));
         Host.AddAsset("Players/Model1", model);
         for (int id = 1; id <= 4; id++) Host.AddAsset("Players/Model1/" + id + "/Body", new Material { name = "Player" + id + "Body" });
 
@@ -54,13 +54,13 @@ public static class Scenes
             if (type == 1 || type == 4 || type == 9)
             {
                 junk.tag = "ShootableObject";
-                junk.AddComponent<SphereCollider>().radius = 0.15f;
+                junk.AddComponent<SphereCollider>().radius = 0.1f;
                 junk.AddComponent<Shootable>();
             }
             else
             {
                 junk.tag = "SuckableObject";
-                junk.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+                junk.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
             }
             Host.AddAsset("Junk/junkType" + type, junk);
         }

@@ -22,4 +22,23 @@ public class BootTests
         Assert.Contains("loaded scene 5 MainMenu", play.Output.ToString());
         Assert.Contains("Press    to start", Play.Texts);
     }
+
+    [Fact]
+    public void ScaleFollowsTheWiderSideAndOnlyUnsetVolumesAreReset()
+    {
+        Play play = new Play();
+        PlayerPrefs.SetFloat("MusicVolume", 0.4f);
+        Screen.width = 2560;
+        play.Do("wait 0.1");
+
+        Assert.Equal(2560f / 1920f, Play.Get<MainGame>("ScriptMain").Scale, 4);
+        Assert.Equal(0.4f, PlayerPrefs.GetFloat("MusicVolume"));
+        Assert.Equal(0.4f, Play.Get<AudioSource>("ScriptMain").volume);
+        Assert.Equal(1f, PlayerPrefs.GetFloat("SfxVolume"));
+
+        Screen.width = 1920;
+        Screen.height = 1200;
+        play.Do("wait 0.1");
+        Assert.Equal(1200f / 1080f, Play.Get<MainGame>("ScriptMain").Scale, 4);
+    }
 }

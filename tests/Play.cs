@@ -27,15 +27,15 @@ public class Play
     }
 
     // Past the splash and the start screen, on the main menu with Play selected.
-    public static Play AtMainMenu()
+    public static Play AtMainMenu(string prefsFile = null)
     {
-        return new Play().Do("wait 4", "press 1 A", "wait 4.5");
+        return new Play(prefsFile).Do("wait 4", "press 1 A", "wait 4.5");
     }
 
     // Down from Play to the chosen button, then A and the fades.
-    public static Play AtMenuScreen(int button)
+    public static Play AtMenuScreen(int button, string prefsFile = null)
     {
-        Play play = AtMainMenu();
+        Play play = AtMainMenu(prefsFile);
         for (int i = 0; i < button; i++) play.Do("press 1 Down", "wait 0.5");
         return play.Do("press 1 A", "wait 4.5");
     }
@@ -48,6 +48,31 @@ public class Play
         play.Do("press 1 Start", "wait 2.5");
         for (int i = 0; i < level; i++) play.Do("press 1 Right");
         return play.Do("press 1 A");
+    }
+
+    // A round started with this much junk instead of 200.
+    public static Play InRound(int level, int junk, params int[] joined)
+    {
+        Play play = InLevel(level, joined);
+        Get<EnableLevel>("Level").GameController.GetComponent<SpawnJunk>().numJunk = junk;
+        return play.Do("wait 0.02");
+    }
+
+    public static Player Player(int id)
+    {
+        return Get<Player>("Player" + id);
+    }
+
+    // The model of a junk item made as SpawnJunk makes it.
+    public static GameObject Junk(int type, int id, Vector3 position)
+    {
+        return global::Junk.Instantiate(type, id, position).transform.GetChild(0).gameObject;
+    }
+
+    public static Vector3 InFront(Player player, float distance)
+    {
+        Transform nozzle = player.VacuumCleaner.transform.Find("Nozzle");
+        return nozzle.position + nozzle.forward * distance;
     }
 
     public static T Get<T>(string name) where T : Component
