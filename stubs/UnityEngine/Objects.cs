@@ -61,8 +61,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         // A new object is in the scene, as in the engine.
         public GameObject(string name)
         {
@@ -177,9 +175,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-        public Renderer renderer { get { return gameObject.renderer; } }
-        public Camera camera { get { return gameObject.camera; } }
-        public AudioSource audio { get { return gameObject.audio; } }
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
