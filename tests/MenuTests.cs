@@ -163,7 +163,9 @@ public class MenuTests
     [InlineData(2, "Garage(Clone)", "GarageCamera")]
     public void TheLoadingScreenLeadsToTheChosenLevel(int level, string room, string camera)
     {
-        Play play = Play.InLevel(level, 2).Do("wait 0.02");
+        Play play = Play.InLevel(level, 2);
+        Assert.Contains("Loading...", Play.Texts);
+        play.Do("wait 0.02");
 
         Assert.Contains("loaded scene 8" + System.Environment.NewLine + "loaded scene 6", play.Output.ToString());
         Assert.NotNull(GameObject.Find(room));
@@ -172,14 +174,6 @@ public class MenuTests
         Assert.False(Play.Get<AudioSource>("ScriptMain").enabled);
         Assert.Equal(level + 1, Play.Get<GameInit>("GameController").CurrentLevel);
         Assert.Equal(-1, PlayerPrefs.GetInt("LoadLevel"));
-    }
-
-    [Fact]
-    public void TheLoadingScreenShowsWhileTheLevelLoads()
-    {
-        Play.InLevel(0, 2);
-
-        Assert.Contains("Loading...", Play.Texts);
     }
 
     [Fact]
