@@ -45,7 +45,6 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         internal static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         internal static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
@@ -281,12 +280,10 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random generator = new System.Random(0);
-        static int lastSeed;
 
         public static int seed
         {
-            get { return lastSeed; }
-            set { lastSeed = value; generator = new System.Random(value); }
+            set { generator = new System.Random(value); }
         }
 
         // max is excluded; a range with max not above min gives min.
