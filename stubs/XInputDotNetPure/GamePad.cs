@@ -1,6 +1,6 @@
 // Stand-in for the XInputDotNetPure gamepad library: no pads are read. The host sets each pad's
-// state and reads back the motor values the game asked for. A pad nobody set reads as
-// disconnected with every button released.
+// state and reads back the motor values the game asked for. A pad nobody set, or one set as not
+// connected, reads as disconnected with every button released and both sticks centred.
 using System.Collections.Generic;
 
 namespace XInputDotNetPure
@@ -47,7 +47,7 @@ namespace XInputDotNetPure
         {
             GamePadState state;
             states.TryGetValue(playerIndex, out state);
-            return state;
+            return state.IsConnected ? state : default(GamePadState);
         }
 
         public static void SetVibration(PlayerIndex playerIndex, float leftMotor, float rightMotor)
