@@ -24,10 +24,13 @@ public class BootTests
     }
 
     [Fact]
-    public void ScaleFollowsTheWiderSideAndOnlyUnsetVolumesAreReset()
+    public void ScaleFollowsTheWiderSideAndBootKeepsSavedSettingsButNotJoinsOrAPendingLevel()
     {
         Play play = new Play();
         PlayerPrefs.SetFloat("MusicVolume", 0.4f);
+        PlayerPrefs.SetInt("Quality", 2);
+        PlayerPrefs.SetInt("LoadLevel", 0);
+        for (int pad = 2; pad <= 4; pad++) PlayerPrefs.SetInt("Player" + pad + "Joined", 1);
         Screen.width = 2560;
         play.Do("wait 0.1");
 
@@ -35,6 +38,9 @@ public class BootTests
         Assert.Equal(0.4f, PlayerPrefs.GetFloat("MusicVolume"));
         Assert.Equal(0.4f, Play.Get<AudioSource>("ScriptMain").volume);
         Assert.Equal(1f, PlayerPrefs.GetFloat("SfxVolume"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("LoadLevel"));
+        for (int pad = 2; pad <= 4; pad++) Assert.Equal(0, PlayerPrefs.GetInt("Player" + pad + "Joined"));
 
         Screen.width = 1920;
         Screen.height = 1200;

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -60,23 +59,33 @@ public class MenuTests
     }
 
     [Fact]
-    public void OptionsStepVolumeAndQualityOnlyWhileTheSliderIsLocked()
+    public void OptionsStepSettingsWhileLockedReopenOnTheFirstSliderAndLevelMusicFollows()
     {
         Play play = Play.AtMenuScreen(1).Do("press 1 Left");
         Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
 
-        play.Do("press 1 A", "press 1 Left");
+        play.Do("press 1 A", "press 1 Left", "press 1 Left");
         Assert.Contains("Images/Buttons/Options/button_interact", Play.Textures);
-        Assert.Equal(0.99f, PlayerPrefs.GetFloat("MusicVolume"), 4);
-        Assert.Equal(0.99f, Play.Get<AudioSource>("ScriptMain").volume, 4);
+        Assert.Equal(0.98f, PlayerPrefs.GetFloat("MusicVolume"), 4);
+        Assert.Equal(0.98f, Play.Get<AudioSource>("ScriptMain").volume, 4);
 
-        play.Do("press 1 Down", "press 1 B", "press 1 Down", "press 1 Down", "press 1 A", "press 1 Right");
+        play.Do("press 1 Down", "press 1 B", "press 1 Down", "press 1 A", "press 1 Left");
+        Assert.Equal(0.99f, PlayerPrefs.GetFloat("SfxVolume"), 4);
+        Assert.Equal(0.99f, Host.Played.Last().Volume, 4);
+
+        play.Do("press 1 B", "press 1 Down", "press 1 A", "press 1 Right");
         Assert.Contains("Images/Buttons/Options/quality_interact", Play.Textures);
         Assert.Equal(5, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(4, QualitySettings.GetQualityLevel());
 
-        play.Do("press 1 B", "press 1 B", "wait 4.5");
+        // B and A in one frame leave the screen with the quality slider locked.
+        play.Do("press 1 B", "hold 1 B", "hold 1 A", "wait 0.02", "release 1 B", "release 1 A", "wait 4.5");
         Assert.Contains("Images/Buttons/optionsOver", Play.Textures);
+        play.Do("press 1 A", "wait 4.5");
+        Assert.Contains("Images/Buttons/Options/button_over", Play.Textures);
+
+        play.Do("press 1 B", "wait 4.5", "press 1 Up", "press 1 A", "wait 4.5", "press 2 A", "press 1 Start", "wait 2.5", "press 1 A", "wait 0.1");
+        Assert.Equal(0.98f, Play.Get<AudioSource>("LivingroomCamera").volume, 4);
     }
 
     [Fact]
@@ -93,19 +102,6 @@ public class MenuTests
         play.Do("hold 1 Left", "wait 2", "release 1 Left");
         Assert.Equal(1, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(0, QualitySettings.GetQualityLevel());
-    }
-
-    [Fact]
-    public void SettingsAreKeptAfterARestart()
-    {
-        string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        Play.AtMenuScreen(1, file).Do("press 1 A", "press 1 Left", "press 1 B", "press 1 Down", "press 1 A", "press 1 Left");
-
-        new Play(file).Do("wait 0.1");
-        File.Delete(file);
-
-        Assert.Equal(0.99f, PlayerPrefs.GetFloat("MusicVolume"), 4);
-        Assert.Equal(0.99f, PlayerPrefs.GetFloat("SfxVolume"), 4);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using XInputDotNetPure;
@@ -40,7 +41,41 @@ public class RoundTests
         Assert.Equal(36.37514f, Play.Player(3).transform.eulerAngles.y, 2);
         Assert.Null(GameObject.Find("Player2"));
         Assert.Equal("Player3Body", Play.Player(3).VacuumCleaner.transform.Find("Body").GetComponent<Renderer>().material.name);
-        Assert.Equal(0, PlayerPrefs.GetInt("Player3Joined"));
+    }
+
+    [Fact]
+    public void EachJoinedPlayerHasAHudBoxWithItsOwnScoreAndMustJoinAgainForTheNextRound()
+    {
+        Play play = Play.InRound(0, 0, 2, 3, 4);
+        for (int id = 1; id <= 4; id++) Play.Player(id).FakeScore = 10 + id;
+        play.Do("wait 0.02");
+
+        for (int id = 1; id <= 4; id++) Assert.Contains(Host.Drawn, d => d.Text == (10 + id).ToString() && d.Color == Color.black);
+        for (int pad = 2; pad <= 4; pad++) Assert.Equal(0, PlayerPrefs.GetInt("Player" + pad + "Joined"));
+    }
+
+    [Fact]
+    public void AMissingPlayerOrJunkPrefabStopsTheRoundStartWithItsPath()
+    {
+        Play play = Play.InLevel(0, 2);
+        Host.AddAsset("Players/Model1", null);
+        UnityException error = Assert.Throws<UnityException>(() => play.Do("wait 0.02"));
+        Assert.Contains("Resources/Players/Model1", error.Message);
+
+        play = Play.InLevel(0, 2);
+        foreach (int type in new[] { 1, 4, 9 }) Host.AddAsset("Junk/junkType" + type, null);
+        StringWriter log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            Assert.Throws<UnityException>(() => play.Do("wait 0.02"));
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.Matches("^Junk/junkType[149]", log.ToString());
     }
 
     [Fact]
@@ -129,6 +164,30 @@ public class RoundTests
     }
 
     [Fact]
+    public void AFullNozzleNeitherEatsNorPullsNorTakesMoreAndTakingHeldMetalFreesItsHolder()
+    {
+        Play play = Play.InRound(0, 0, 2);
+        Player first = Play.Player(1), second = Play.Player(2);
+        GameObject metal = Play.Junk(1, 0, Play.InFront(second, 0.3f));
+        play.Do("wait 0.1");
+        Assert.Same(metal, second.StuckingJunk);
+
+        metal.transform.position = Play.InFront(first, 0.3f);
+        play.Do("wait 0.02");
+        Assert.Same(metal, first.StuckingJunk);
+        Assert.False(second.IsCurrentlyStuck);
+
+        Play.Junk(4, 1, Play.InFront(first, 0.3f));
+        Play.Junk(0, 2, Play.InFront(first, 0.1f));
+        Transform pulled = Play.Junk(0, 3, Play.InFront(first, 0.9f)).transform;
+        Vector3 start = pulled.position;
+        play.Do("wait 0.3");
+        Assert.Same(metal, first.StuckingJunk);
+        Assert.Equal(0, first.Score);
+        Assert.Equal(start, pulled.position);
+    }
+
+    [Fact]
     public void FastMetalJunkFromAnotherPlayerCostsPointsEjectsJunkAndRumbles()
     {
         Play play = Play.InRound(0, 0, 2);
@@ -153,6 +212,8 @@ public class RoundTests
 
         Hit(play, target, Play.Player(1), 10f);
         Assert.Equal(0, target.Score);
+        play.Do("wait 0.8");
+        Assert.Equal((0f, 0f), GamePad.GetVibration(PlayerIndex.Two));
     }
 
     // Metal junk just behind the target, inside its trigger box, flying at it.
