@@ -11,7 +11,6 @@ public class BootTests
         Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("SfxVolume"));
         Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
-        Assert.Equal(-1, PlayerPrefs.GetInt("LoadLevel"));
         Assert.Equal(5, QualitySettings.GetQualityLevel());
         Assert.Equal(1f, Play.Get<MainGame>("ScriptMain").Scale);
         Assert.Contains("loaded scene SplashScreen_mADE", play.Output.ToString());

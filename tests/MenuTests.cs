@@ -4,11 +4,6 @@ using Xunit;
 
 public class MenuTests
 {
-    static float Distance(Vector3 a, Vector3 b)
-    {
-        return (a - b).magnitude;
-    }
-
     [Fact]
     public void UnpluggingPad1AfterTheStartScreenHaltsTheMenuAndItsCamera()
     {
@@ -136,11 +131,11 @@ public class MenuTests
         Transform camera = GameObject.Find("OverviewCamera").transform;
         Assert.Contains("Living Room", Play.Texts);
         Assert.False(Play.Get<MenuBGScript>("OverviewCamera").enabled);
-        Assert.True(Distance(new Vector3(0f, 19.3f, 18.8f), camera.position) < 0.1f);
+        Assert.True(Play.Distance(new Vector3(0f, 19.3f, 18.8f), camera.position) < 0.1f);
 
         play.Do("press 1 Left", "wait 1");
         Assert.Contains("Garage", Play.Texts);
-        Assert.True(Distance(new Vector3(8.9f, 22f, 32.4f), camera.position) < 0.1f);
+        Assert.True(Play.Distance(new Vector3(8.9f, 22f, 32.4f), camera.position) < 0.1f);
         Assert.Equal(13.3f, camera.GetComponent<Camera>().fieldOfView, 1);
 
         play.Do("press 1 B", "wait 2.5");
@@ -183,7 +178,7 @@ public class MenuTests
         play.Do("wait 1");
 
         Assert.Equal(yaw + 20f, vacuum.eulerAngles.y, 1);
-        Assert.True(Distance(start + new Vector3(1f, 0f, -3f), flying.position) < 0.05f);
+        Assert.True(Play.Distance(start + new Vector3(1f, 0f, -3f), flying.position) < 0.05f);
 
         play.Do("wait 3");
         Transform camera = GameObject.Find("OverviewCamera").transform;
@@ -193,6 +188,6 @@ public class MenuTests
         Assert.NotEqual(before, camera.position);
         Assert.Equal(11.8f, camera.position.y, 3);
         Assert.Equal(19.5f - sine * sine, camera.position.z, 3);
-        Assert.True(Distance((new Vector3(5.05f, 0f, 6f) - camera.position) / (new Vector3(5.05f, 0f, 6f) - camera.position).magnitude, camera.forward) < 0.001f);
+        Assert.True(Play.Distance((new Vector3(5.05f, 0f, 6f) - camera.position) / (new Vector3(5.05f, 0f, 6f) - camera.position).magnitude, camera.forward) < 0.001f);
     }
 }

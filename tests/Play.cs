@@ -14,10 +14,10 @@ public class Play
     public readonly StringWriter Output = new StringWriter();
     public readonly Session Session;
 
-    public Play(string prefsFile = null)
+    public Play()
     {
         Session = new Session(Output);
-        Session.Boot(prefsFile);
+        Session.Boot(null);
     }
 
     public Play Do(params string[] commands)
@@ -27,15 +27,15 @@ public class Play
     }
 
     // Past the splash and the start screen, on the main menu with Play selected.
-    public static Play AtMainMenu(string prefsFile = null)
+    public static Play AtMainMenu()
     {
-        return new Play(prefsFile).Do("wait 4", "press 1 A", "wait 4.5");
+        return new Play().Do("wait 4", "press 1 A", "wait 4.5");
     }
 
     // Down from Play to the chosen button, then A and the fades.
-    public static Play AtMenuScreen(int button, string prefsFile = null)
+    public static Play AtMenuScreen(int button)
     {
-        Play play = AtMainMenu(prefsFile);
+        Play play = AtMainMenu();
         for (int i = 0; i < button; i++) play.Do("press 1 Down", "wait 0.5");
         return play.Do("press 1 A", "wait 4.5");
     }
@@ -73,6 +73,11 @@ public class Play
     {
         Transform nozzle = player.VacuumCleaner.transform.Find("Nozzle");
         return nozzle.position + nozzle.forward * distance;
+    }
+
+    public static float Distance(Vector3 a, Vector3 b)
+    {
+        return (a - b).magnitude;
     }
 
     public static T Get<T>(string name) where T : Component

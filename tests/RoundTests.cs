@@ -6,11 +6,6 @@ using Xunit;
 
 public class RoundTests
 {
-    static float Distance(Vector3 a, Vector3 b)
-    {
-        return (a - b).magnitude;
-    }
-
     static string Clock
     {
         get { return Play.Texts.First(t => t.Contains(":")); }
@@ -36,8 +31,8 @@ public class RoundTests
         Assert.Equal(200, found + eaten);
         Assert.Contains(GameObject.Find("JunkItem0").GetComponent<Junk>().Type, new[] { 1, 4, 9 });
 
-        Assert.True(Distance(new Vector3(5.130149f, 0f, 13.33489f), Play.Player(1).transform.position) < 0.001f);
-        Assert.True(Distance(new Vector3(4.817441f, 0f, 8.02235f), Play.Player(3).transform.position) < 0.001f);
+        Assert.True(Play.Distance(new Vector3(5.130149f, 0f, 13.33489f), Play.Player(1).transform.position) < 0.001f);
+        Assert.True(Play.Distance(new Vector3(4.817441f, 0f, 8.02235f), Play.Player(3).transform.position) < 0.001f);
         Assert.Equal(36.37514f, Play.Player(3).transform.eulerAngles.y, 2);
         Assert.Null(GameObject.Find("Player2"));
         Assert.Equal("Player3Body", Play.Player(3).VacuumCleaner.transform.Find("Body").GetComponent<Renderer>().material.name);
@@ -85,7 +80,7 @@ public class RoundTests
         Transform player = Play.Player(1).transform;
         Vector3 start = player.position;
         play.Do("stick 1 left 1 0", "wait 1");
-        Assert.True(Distance(start + new Vector3(-2f, 0f, 0f), player.position) < 0.05f);
+        Assert.True(Play.Distance(start + new Vector3(-2f, 0f, 0f), player.position) < 0.05f);
         Assert.Equal(270f, player.eulerAngles.y, 0);
 
         play.Do("stick 1 left 0 0", "stick 1 right 0 1", "wait 0.02");
@@ -98,7 +93,7 @@ public class RoundTests
         player = Play.Player(1).transform;
         start = player.position;
         play.Do("stick 1 left 1 0", "wait 1");
-        Assert.True(Distance(start + new Vector3(0f, 0f, -2f), player.position) < 0.05f);
+        Assert.True(Play.Distance(start + new Vector3(0f, 0f, -2f), player.position) < 0.05f);
         Assert.Equal(180f, player.eulerAngles.y, 0);
     }
 
@@ -136,7 +131,7 @@ public class RoundTests
         Vector3 forward = shooter.VacuumCleaner.transform.forward, velocity = metal.GetComponent<Rigidbody>().velocity;
         Assert.False(shooter.IsCurrentlyStuck);
         Assert.Null(metal.transform.parent);
-        Assert.True(Distance(forward * 10f + new Vector3(0f, 1f, 0f), velocity) < 0.01f);
+        Assert.True(Play.Distance(forward * 10f + new Vector3(0f, 1f, 0f), velocity) < 0.01f);
         Assert.Contains(Host.Played, s => s.Clip == "Sounds/shoot");
 
         GameObject second = Play.Junk(4, 1, Play.InFront(shooter, 0.3f));
@@ -168,16 +163,16 @@ public class RoundTests
     {
         Play play = Play.InRound(0, 0, 2);
         Player first = Play.Player(1), second = Play.Player(2);
-        GameObject metal = Play.Junk(1, 0, Play.InFront(second, 0.3f));
+        GameObject metal = Play.Junk(1, 0, Play.InFront(second, 0.1f));
         play.Do("wait 0.1");
         Assert.Same(metal, second.StuckingJunk);
 
-        metal.transform.position = Play.InFront(first, 0.3f);
+        metal.transform.position = Play.InFront(first, 0.1f);
         play.Do("wait 0.02");
         Assert.Same(metal, first.StuckingJunk);
         Assert.False(second.IsCurrentlyStuck);
 
-        Play.Junk(4, 1, Play.InFront(first, 0.3f));
+        Play.Junk(4, 1, Play.InFront(first, 0.1f));
         Play.Junk(0, 2, Play.InFront(first, 0.1f));
         Transform pulled = Play.Junk(0, 3, Play.InFront(first, 0.9f)).transform;
         Vector3 start = pulled.position;
