@@ -43,7 +43,7 @@ public class Exchange : MonoBehaviour {
         float t = this.TimeProgressed / 1f;
         if (t > 1)
         {
-            Destroy(this);
+            Destroy(theGameObject);
         }
         Vector2 p;
         if (Amount < 0)
@@ -67,6 +67,7 @@ public class Exchange : MonoBehaviour {
     {
         GameObject gameObject = new GameObject("Score");
         Exchange exchange = gameObject.AddComponent<Exchange>();
+        exchange.theGameObject = gameObject;
         exchange.TimeProgressed = 0;
         exchange.ScreenYScale = GameObject.Find("GameController").GetComponent<HUD>().ScreenYScale;
         exchange.Amount = Amount;

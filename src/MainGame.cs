@@ -59,7 +59,7 @@ public class MainGame : MonoBehaviour {
         PlayerPrefs.SetInt("Player3Joined", 0);
         PlayerPrefs.SetInt("Player4Joined", 0);
         PlayerPrefs.SetInt("LoadLevel", -1);
-        QualitySettings.SetQualityLevel(5);
+        QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("Quality") - 1);
         
 	}
 	

@@ -230,8 +230,8 @@ public class MainMenu : MonoBehaviour {
 		
 		GUI.EndGroup ();
 	}
-	void FixedUpdate () {
-		// The hover sound is played from FixedUpdate with the SFX volume set just before, then
+	void Update () {
+		// The hover sound is played from Update with the SFX volume set just before, then
 		// locked until rearmed.
 		if (PLAY_SOUND == SoundPlay.SOUND_PLAY) {
 			GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat ("SfxVolume");

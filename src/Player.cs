@@ -396,9 +396,9 @@ public class Player : MonoBehaviour
 			StuckingJunk = thePlayer.transform.root.gameObject;
 			
 			IsCurrentlyStuck = true;
-			// The bounds start at the origin, so the origin is always included. The grab distance
-			// is the length of bounds.max scaled by the grabbed player's x scale.
-			bounds = new Bounds(Vector3.zero, Vector3.zero);
+			// The bounds start at the grabbed player's position. The grab distance is the length of
+			// their extents scaled by the grabbed player's x scale.
+			bounds = new Bounds(StuckingJunk.transform.position, Vector3.zero);
 			foreach(Renderer renderer in StuckingJunk.GetComponentsInChildren<Renderer>())
 			{
 				bounds.Encapsulate(renderer.bounds);
@@ -413,7 +413,7 @@ public class Player : MonoBehaviour
 
 			StuckingJunk.rigidbody.isKinematic = true;
 
-			float distance = bounds.max.magnitude/thePlayer.transform.localScale.x;
+			float distance = bounds.extents.magnitude/thePlayer.transform.localScale.x;
 			GarbageHolder.transform.localPosition = new Vector3(0f, 0f, distance);
 			StuckingJunk.transform.localRotation = Quaternion.identity;
 			StuckingJunk.transform.localPosition = Vector3.zero;

@@ -11,7 +11,7 @@ public class BootTests
         Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("SfxVolume"));
         Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
-        Assert.Equal(5, QualitySettings.GetQualityLevel());
+        Assert.Equal(3, QualitySettings.GetQualityLevel());
         Assert.Equal(1f, Play.Get<MainGame>("ScriptMain").Scale);
         Assert.Contains("loaded scene SplashScreen_mADE", play.Output.ToString());
         Assert.DoesNotContain("MainMenu", play.Output.ToString());
@@ -38,6 +38,7 @@ public class BootTests
         Assert.Equal(0.4f, Play.Get<AudioSource>("ScriptMain").volume);
         Assert.Equal(1f, PlayerPrefs.GetFloat("SfxVolume"));
         Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
         Assert.Equal(-1, PlayerPrefs.GetInt("LoadLevel"));
         for (int pad = 2; pad <= 4; pad++) Assert.Equal(0, PlayerPrefs.GetInt("Player" + pad + "Joined"));
 

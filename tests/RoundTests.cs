@@ -150,6 +150,7 @@ public class RoundTests
         Player holder = shooter.IsCurrentlyStuck ? shooter : other, held = holder == shooter ? other : shooter;
         Assert.Same(held.gameObject, holder.StuckingJunk);
         Assert.Equal("GarbageHolder", held.transform.parent.name);
+        Assert.True(Play.Distance(held.transform.position, Play.InFront(holder, 0f)) < 0.2f);
         Assert.False(held.GetComponent<PlayerMove>().Enabled);
 
         play.Do("press " + (holder == shooter ? 1 : 2) + " RB");

@@ -256,6 +256,7 @@ namespace UnityEngine
 
         internal Vector3 min { get { return center - size * 0.5f; } }
         public Vector3 max { get { return center + size * 0.5f; } }
+        public Vector3 extents { get { return size * 0.5f; } }
 
         internal static Bounds FromMinMax(Vector3 min, Vector3 max) { return new Bounds((min + max) * 0.5f, max - min); }
 
