@@ -254,9 +254,9 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
-        internal Vector3 min { get { return center - size * 0.5f; } }
-        public Vector3 max { get { return center + size * 0.5f; } }
         public Vector3 extents { get { return size * 0.5f; } }
+        internal Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
 
         internal static Bounds FromMinMax(Vector3 min, Vector3 max) { return new Bounds((min + max) * 0.5f, max - min); }
 
