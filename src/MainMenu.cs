@@ -42,7 +42,7 @@ public class MainMenu : MonoBehaviour {
 
 	private SoundPlay PLAY_SOUND;
 
-	MainMenu.MainWindow MainWhat;
+	MainMenu.MainWindow CurrentWindow;
 	MainGame Main;
 	// Use this for initialization
 	void Start () {
@@ -70,7 +70,7 @@ public class MainMenu : MonoBehaviour {
 		GUI.Box (new Rect (170*Main.Scale, -10, 320*Main.Scale, Screen.height+20), string.Empty);
 		GUI.EndGroup ();
 		GUI.BeginGroup (new Rect ((Screen.width/2)-(786*Main.Scale), (Screen.height/2)-(540*Main.Scale), 1580*Main.Scale, Main.OriginalY*Main.Scale));
-		int calOrig = (int)(Main.Scale*30);
+		int buttonTextSize = (int)(Main.Scale*30);
 		GUI.DrawTexture (new Rect (150*Main.Scale, 0, 340*Main.Scale, 340*Main.Scale), DB_Logo);
 		// Leaving every button rearms the hover sound; entering one plays it once. With Scale 1, a
 		// pointer at (300, 400) is inside ButtonPlay (220..445, 348..461).
@@ -94,34 +94,34 @@ public class MainMenu : MonoBehaviour {
 		
 		// Clicking the open panel's button again closes it; clicking another switches to that one.
 		if (GUI.Button (ButtonPlay, playButton)) {
-			if (MainWhat != MainWindow.M_Play) {
-				MainWhat = MainWindow.M_Play;
+			if (CurrentWindow != MainWindow.M_Play) {
+				CurrentWindow = MainWindow.M_Play;
 			} else {
-				MainWhat = MainWindow.M_None;
+				CurrentWindow = MainWindow.M_None;
 			}
 		}
 		if (GUI.Button (ButtonOptions, optionsButton)) {
-			if (MainWhat != MainWindow.M_Options) {
-				MainWhat = MainWindow.M_Options;
+			if (CurrentWindow != MainWindow.M_Options) {
+				CurrentWindow = MainWindow.M_Options;
 			} else {
-				MainWhat = MainWindow.M_None;
+				CurrentWindow = MainWindow.M_None;
 			}
 		}
 		if (GUI.Button (ButtonHowToPlay, howtoplayButton)) {
-			if (MainWhat != MainWindow.M_HowToPlay) {
-				MainWhat = MainWindow.M_HowToPlay;
+			if (CurrentWindow != MainWindow.M_HowToPlay) {
+				CurrentWindow = MainWindow.M_HowToPlay;
 			} else {
-				MainWhat = MainWindow.M_None;
+				CurrentWindow = MainWindow.M_None;
 			}
 		}
 		if (GUI.Button (ButtonExit, exitButton)) {
-			if (MainWhat != MainWindow.M_Exit) {
-				MainWhat = MainWindow.M_Exit;
+			if (CurrentWindow != MainWindow.M_Exit) {
+				CurrentWindow = MainWindow.M_Exit;
 			} else {
-				MainWhat = MainWindow.M_None;
+				CurrentWindow = MainWindow.M_None;
 			}
 		}
-		switch (MainWhat) {
+		switch (CurrentWindow) {
 		case MainWindow.M_Play:
 			
 			GUI.Box (new Rect (540*Main.Scale, 348*Main.Scale, 1033*Main.Scale, 659*Main.Scale), string.Empty);
@@ -144,7 +144,7 @@ public class MainMenu : MonoBehaviour {
 			GUI.Label(new Rect (1050*Main.Scale, 690*Main.Scale, 400*Main.Scale, 250*Main.Scale), "Player 4", Dustbusters.customStyles[3]);
 			GUI.Label(new Rect (1050*Main.Scale, 680*Main.Scale, 400*Main.Scale, 250*Main.Scale), PlayerPrefs.GetInt ("Player4Joy") <= 0 ? "Press A to join" : "Joystick "+PlayerPrefs.GetInt ("Player4Joy"), Dustbusters.customStyles[6]);
 			
-			if (GUI.Button (ButtonStart, new GUIContent ("<size="+calOrig+"><b>Start</b></size>", "Start"))) {
+			if (GUI.Button (ButtonStart, new GUIContent ("<size="+buttonTextSize+"><b>Start</b></size>", "Start"))) {
 				int playerJoyCount = 0;
 				for (int i = 1; i <= 4; i++) {
 					// Counts any nonzero slot; at least two players must have joined before Start
@@ -176,7 +176,7 @@ public class MainMenu : MonoBehaviour {
 
 			GUI.Label (new Rect (700*Main.Scale, 700*Main.Scale, 100, 30), "Quality:", Dustbusters.customStyles[4]);
 
-			if (GUI.Button (ButtonDecreaseQuality, new GUIContent ("<size="+calOrig+"><b>Decrease</b></size>", "Decrease"))) {
+			if (GUI.Button (ButtonDecreaseQuality, new GUIContent ("<size="+buttonTextSize+"><b>Decrease</b></size>", "Decrease"))) {
 				// Quality is stored from 1 to 6 and applied as level 0 to 5; the level is
 				// reapplied even when already at the limit.
 				if (PlayerPrefs.GetInt ("Quality") > 1) {
@@ -184,7 +184,7 @@ public class MainMenu : MonoBehaviour {
 				}
 				QualitySettings.SetQualityLevel (PlayerPrefs.GetInt ("Quality")-1, true);
 			}
-			if (GUI.Button (ButtonIncreaseQuality, new GUIContent ("<size="+calOrig+"><b>Increase</b></size>", "Increase"))) {
+			if (GUI.Button (ButtonIncreaseQuality, new GUIContent ("<size="+buttonTextSize+"><b>Increase</b></size>", "Increase"))) {
 				if (PlayerPrefs.GetInt ("Quality") < 6) {
 					PlayerPrefs.SetInt ("Quality", PlayerPrefs.GetInt ("Quality")+1);
 				}

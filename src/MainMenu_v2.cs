@@ -19,7 +19,7 @@ public class MainMenu_v2 : MonoBehaviour {
 	
 	public GUISkin MenuSkin;
 	public Texture2D Logo;
-	private Texture2D Whiteboard;
+	private Texture2D Blackboard;
 	
 	/// <summary>
 	/// TimeOut, TimeOut1 and TimeOut2 are hold-to-repeat timers. 0 means a step may fire, and a
@@ -120,14 +120,14 @@ public class MainMenu_v2 : MonoBehaviour {
 				// wider. With the FadePosition shift, the board slides fully off the left edge
 				// when hidden.
 				GUI.BeginGroup(new Rect(-300f * Main.Scale + FadePosition * (Screen.width + 300f * Main.Scale), 0f, Screen.width + 300f * Main.Scale, Screen.height));
-					Whiteboard = (Texture2D)Resources.Load("Images/blackboard", typeof(Texture2D));
+					Blackboard = (Texture2D)Resources.Load("Images/blackboard", typeof(Texture2D));
 					MenuSkin.customStyles[0].fontSize = (int)(96f * Main.Scale);
 					
-					Whiteboard.wrapMode = TextureWrapMode.Clamp;
+					Blackboard.wrapMode = TextureWrapMode.Clamp;
 					
 					// Font sizes set on the shared MenuSkin styles stay set, so every screen sets
 					// its sizes again before drawing.
-					GUI.DrawTexture(new Rect(0f * Main.Scale, 0f, 800f * Main.Scale, Screen.height), Whiteboard);
+					GUI.DrawTexture(new Rect(0f * Main.Scale, 0f, 800f * Main.Scale, Screen.height), Blackboard);
 					
 					GUI.BeginGroup(new Rect(370f * Main.Scale, 60f * Main.Scale, 320f * Main.Scale, Screen.height - 120f * Main.Scale));
 						if (SelectedButton == 0)

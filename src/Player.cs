@@ -141,7 +141,7 @@ public class Player : MonoBehaviour
 		// Sucking Object
 		VacuumNozzle.isTrigger = true;
 		
-		float SolidCenter, A, UsedY;
+		float NozzleBottom, BodyBottom, BottomGap;
 		
 		Vector3 CurrSize;
 		Vector3 CurrCenter;
@@ -150,12 +150,12 @@ public class Player : MonoBehaviour
 			
 		Vector3 NozzleCenter = VacuumNozzle.center;	
 		// Bottom edge of the nozzle box in local y.
-		SolidCenter = NozzleCenter.y - (VacuumNozzle.size.y/2);	
+		NozzleBottom = NozzleCenter.y - (VacuumNozzle.size.y/2);	
 
 		{
 
 			Vector3 BodyCenter = VacuumBody.center;
-			A = BodyCenter.y - (VacuumBody.size.y/2);	
+			BodyBottom = BodyCenter.y - (VacuumBody.size.y/2);	
 
 		}
 
@@ -163,14 +163,14 @@ public class Player : MonoBehaviour
 		// moving the center down by half of it keeps the top fixed and lowers the bottom to the
 		// body's bottom. Example: nozzle center 1.5, size 2 (bottom 0.5) and body bottom 0 give a
 		// gap of 0.5, so size becomes 2.5, center 1.25, bottom 0.
-		UsedY = SolidCenter - A;	
+		BottomGap = NozzleBottom - BodyBottom;	
 
 		CurrSize = VacuumNozzle.size;
-		CurrSize.y += UsedY;
+		CurrSize.y += BottomGap;
 		VacuumNozzle.size = CurrSize;		
 
 		CurrCenter = VacuumNozzle.center;
-		CurrCenter.y -= UsedY/2;
+		CurrCenter.y -= BottomGap/2;
 		VacuumNozzle.center = CurrCenter;
 
 		// Suction Area
