@@ -78,7 +78,7 @@ public class HUD : MonoBehaviour {
 
         float newRatio = Screen.width / Screen.height;
 
-        float newScale = (float)Screen.height / (float)NativeY;
+        float newScale = (float)Screen.height / NativeY;
 
 
         if (newRatio != ScreenRatio)
@@ -125,8 +125,8 @@ public class HUD : MonoBehaviour {
        
 
 
-        GUI.DrawTexture(new Rect((int)Screen.width / 2 - 90 * ScreenYScale, TopYLine - 65* ScreenYScale, 180 * ScreenYScale, 131 * ScreenYScale), TexTimer);
-        GUI.Label(new Rect((int)Screen.width / 2 - 90 * ScreenYScale, TopYLine - 65 * ScreenYScale, 180 * ScreenYScale, 131 * ScreenYScale), minutes + ":" + seconds, stylePlayerScore);
+        GUI.DrawTexture(new Rect(Screen.width / 2 - 90 * ScreenYScale, TopYLine - 65* ScreenYScale, 180 * ScreenYScale, 131 * ScreenYScale), TexTimer);
+        GUI.Label(new Rect(Screen.width / 2 - 90 * ScreenYScale, TopYLine - 65 * ScreenYScale, 180 * ScreenYScale, 131 * ScreenYScale), minutes + ":" + seconds, stylePlayerScore);
 
         // Boxes are 134x76 scaled with the score in the right half. P1 and P2 are placed from the
         // left edge and P3 and P4 mirrored from the right, spaced by Breaks.
@@ -215,9 +215,8 @@ public class HUD : MonoBehaviour {
         EndPosition.y = Screen.height - EndPosition.y;
         PlayerIndex ID = VacuumCleaner.GetComponent<Player>().PlayerID;
         Vector2 ToPosition = GetPointsBoxCenter(ID);
-        Vector2 LastPosition = new Vector2(0,0);
         // Unscaled offset: 0.1 × 768 = 76.8 px below the box centre.
-        LastPosition = ToPosition + new Vector2(0, 0.1f * NativeY);
+        Vector2 LastPosition = ToPosition + new Vector2(0, 0.1f * NativeY);
         JunkParticle.Instantiate(VacuumCleaner, StartPosition, EndPosition, LastPosition, ToPosition);
         
     }

@@ -20,7 +20,7 @@ public class Junk : MonoBehaviour
             if (child == null)
                 continue;
             child.tag = theObject.tag;
-            child.gameObject.layer = theObject.gameObject.layer;
+            child.gameObject.layer = theObject.layer;
             TagRecursive(child.gameObject);
         }
     }
@@ -71,7 +71,7 @@ public class Junk : MonoBehaviour
         newModel.transform.parent = newJunkItem.transform;
 
         //Model spin
-        newModel.transform.Rotate(Vector3.up, (float)Random.Range(0,360));
+        newModel.transform.Rotate(Vector3.up, Random.Range(0,360));
 
         //Exclude metal objtas from throw them into suction zone
         if (nType == 1 || nType == 4 || nType == 9){
@@ -84,9 +84,9 @@ public class Junk : MonoBehaviour
         TagRecursive(newModel);
 
         //Continue instantiating
-        theJunk.GetComponent<Junk>().ID = nID;
-        theJunk.GetComponent<Junk>().Type = nType;
-        theJunk.GetComponent<Junk>().EatenBy = PlayerIndex.One;
+        theJunk.ID = nID;
+        theJunk.Type = nType;
+        theJunk.EatenBy = PlayerIndex.One;
         theJunk.name="JunkItem" + nID;
 
         return theJunk;        

@@ -268,7 +268,7 @@ public class MainMenu_v2 : MonoBehaviour {
 				if (MenuFade == FadeState.VISIBLE) {
 					// The texture coordinates span the whole screen size, so the overlay texture
 					// tiles instead of stretching.
-					GUI.DrawTextureWithTexCoords(new Rect(Screen.width - 440f * Main.Scale, Screen.height - 200f * Main.Scale, 440f * Main.Scale, 180f * Main.Scale), (Texture2D)Resources.Load("Images/overlay_bg", typeof(Texture2D)), new Rect(0f, 0f, (float)Screen.width, (float)Screen.height));
+					GUI.DrawTextureWithTexCoords(new Rect(Screen.width - 440f * Main.Scale, Screen.height - 200f * Main.Scale, 440f * Main.Scale, 180f * Main.Scale), (Texture2D)Resources.Load("Images/overlay_bg", typeof(Texture2D)), new Rect(0f, 0f, Screen.width, Screen.height));
 					
 					MenuSkin.customStyles[1].fontSize = (int)(64f * Main.Scale);
 
@@ -318,7 +318,7 @@ public class MainMenu_v2 : MonoBehaviour {
 						
 					// Overlay strip drawn behind the level name, starting 400 scaled pixels below
 					// the screen centre.
-					GUI.DrawTextureWithTexCoords(new Rect(0f, Screen.height / 2 + 400f * Main.Scale, Screen.width, Screen.height), (Texture2D)Resources.Load("Images/overlay_bg", typeof(Texture2D)), new Rect(0f, 0f, (float)Screen.width, (float)Screen.height));
+					GUI.DrawTextureWithTexCoords(new Rect(0f, Screen.height / 2 + 400f * Main.Scale, Screen.width, Screen.height), (Texture2D)Resources.Load("Images/overlay_bg", typeof(Texture2D)), new Rect(0f, 0f, Screen.width, Screen.height));
 					
 					MenuSkin.customStyles[0].fontSize = (int)(96f * Main.Scale);
 					MenuSkin.customStyles[1].fontSize = (int)(64f * Main.Scale);

@@ -82,7 +82,7 @@ public class Player : MonoBehaviour
 		// model.
 		if(!obj) throw new UnityException("Missing prefab 'Resources/" + prefabPath + "'!");
 		
-		var newObject = new GameObject("Player" + ID) as GameObject;
+		var newObject = new GameObject("Player" + ID);
 		
 		// Apply Position
 		newObject.transform.position = Position;
@@ -128,7 +128,7 @@ public class Player : MonoBehaviour
 		TriggerZone.transform.localScale  = Vector3.one;
 
 		// Make whole player object physically colliding to each other by setting the layer to Player.
-        TagRecursive(newObject.gameObject);
+        TagRecursive(newObject);
 		
 		newModel.transform.Find("Nozzle").gameObject.AddComponent<PlayerSuck>();
 		

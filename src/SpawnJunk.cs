@@ -53,7 +53,7 @@ public class SpawnJunk : MonoBehaviour {
 
 	    		RaycastHit hit;
 	    		if (Physics.Raycast(ray, out hit)) {
-	    			if(hit.transform.gameObject == checkPlane[Level-1].gameObject){
+	    			if(hit.transform.gameObject == checkPlane[Level-1]){
 	    				
 	    				// Only 19 of 0..19 picks a special type, a 1-in-20 chance.
 	    				int randomValue = Random.Range (0, 20);
